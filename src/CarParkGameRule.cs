@@ -540,7 +540,8 @@ public class CarParkGameRule : MonoBehaviour {
 
 		currentLevelGoodsRation = Main.Sington ().GetNowLevelData (Main.Sington ().GetUserData ().nowlevel).itemBounsRatio;
 
-		Main.Sington ().GetNowLevelData (Main.Sington ().GetUserData ().nowlevel + 1).isunlcok = true;
+		if (Main.Sington ().GetNowLevelData (Main.Sington ().GetUserData ().nowlevel + 1) != null)
+			Main.Sington ().GetNowLevelData (Main.Sington ().GetUserData ().nowlevel + 1).isunlcok = true;
 
 		uiCtrl.SetWinInfo (jinbi,
 			missionCount * currentLevelGoodsRation, 

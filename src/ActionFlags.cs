@@ -1,0 +1,5 @@
+public enum ActionFlags
+{
+	Load,
+	Unload
+}

@@ -1,0 +1,11 @@
+using UnityEngine;
+
+public class GoodTriger : MonoBehaviour
+{
+	public int totleGoods;
+
+	public void FenLi()
+	{
+		transform.parent = null;
+	}
+}

@@ -1,0 +1,10 @@
+public class TransmissionControl
+{
+	static TransmissionControl instance = new TransmissionControl();
+	public bool inMoving;
+
+	public static TransmissionControl GetInstance()
+	{
+		return instance;
+	}
+}
