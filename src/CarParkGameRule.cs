@@ -505,37 +505,37 @@ public class CarParkGameRule : MonoBehaviour {
 		UITween.SetTweenHide ("Star2");
 		UITween.SetTweenHide ("Star3");
 
-		int num = 0;
+		int starCount = 0;
 		float p_endTime = 1;
 		if (time > Main.Sington ().GetNowLevelData (level).g1st) {
 			p_endTime += 0.3f;
 			UITween.ShowTween ("Star1");
 			MasterAudio.PlaySound("level_star1", 1f, 1f, 1f);
-			num++;
+			starCount++;
 		}
 
 		if (time > Main.Sington ().GetNowLevelData (level).g2st) {
 			UITween.ShowTween ("Star2");
 			p_endTime += 0.3f;
 			MasterAudio.PlaySound("level_star2", 1f, 1f, 1.5f);
-			num++;
+			starCount++;
 		}
 
 		if (time > Main.Sington ().GetNowLevelData (level).g3st) {
 			UITween.ShowTween ("Star3");
 			p_endTime += 0.3f;
 			MasterAudio.PlaySound("level_star3", 1f, 1f, 2f);
-			num++;
+			starCount++;
 		}
 
 		int jinbi = 0;
 		int star = 0;
 
 		//通关奖励
-		if (num > Main.Sington ().GetNowLevelData (Main.Sington ().GetUserData ().nowlevel).nowStars) {
-			star = num - Main.Sington ().GetNowLevelData (Main.Sington ().GetUserData ().nowlevel).nowStars;
-			jinbi = (num - Main.Sington ().GetNowLevelData (Main.Sington ().GetUserData ().nowlevel).nowStars) * Main.Sington ().GetNowLevelData (level).money;
-			Main.Sington ().GetNowLevelData (Main.Sington ().GetUserData ().nowlevel).nowStars = num;
+		if (starCount > Main.Sington ().GetNowLevelData (Main.Sington ().GetUserData ().nowlevel).nowStars) {
+			star = starCount - Main.Sington ().GetNowLevelData (Main.Sington ().GetUserData ().nowlevel).nowStars;
+			jinbi = (starCount - Main.Sington ().GetNowLevelData (Main.Sington ().GetUserData ().nowlevel).nowStars) * Main.Sington ().GetNowLevelData (level).money;
+			Main.Sington ().GetNowLevelData (Main.Sington ().GetUserData ().nowlevel).nowStars = starCount;
 		}
 
 		currentLevelGoodsRation = Main.Sington ().GetNowLevelData (Main.Sington ().GetUserData ().nowlevel).itemBounsRatio;
