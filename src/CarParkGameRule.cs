@@ -442,14 +442,14 @@ public class CarParkGameRule : MonoBehaviour {
 
 	public void ChangeVehicle(NotificationCenter.Notification note)
 	{
-		bool p_boolValue = note == null;
-		uiCtrl.ChangeVehicle (p_boolValue);
+		bool p_isTruck = note == null;
+		uiCtrl.ChangeVehicle (p_isTruck);
 
-		userCar.canControl = p_boolValue;
-		userLoader.canControl = !p_boolValue;
-		SetCameraTarget (p_boolValue ? userCar : userLoader);
+		userCar.canControl = p_isTruck;
+		userLoader.canControl = !p_isTruck;
+		SetCameraTarget (p_isTruck ? userCar : userLoader);
 
-		uiCtrl.ToggleLoaderSliderControl (!p_boolValue);
+		uiCtrl.ToggleLoaderSliderControl (!p_isTruck);
 
 		NotificationCenter.DefaultCenter.PostNotification (this, "FreshAirCollider");
 
