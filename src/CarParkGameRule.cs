@@ -724,7 +724,7 @@ public class CarParkGameRule : MonoBehaviour {
 		FadeEffect.DoFade (0.5f, null, string.Empty, 0.5f);
 	}
 
-	public void HideArrow(NotificationCenter.Notification noe)
+	public void HideArrow(NotificationCenter.Notification note)
 	{
 		arrowTrigger.GetArrowComponent.followtarget = null;
 		arrowTrigger.GetArrowComponent.target = null;
