@@ -31,7 +31,7 @@ public class GameScene
 		ui.tipText = Label("Tip");
 		ui.missionInfo = new MissionInfo { text = Label("MissionInfo") };
 		ui.winTexts = new Text[6];
-		for (int i = 0; i < 6; i++)
+		for (int i = 0; i < ui.winTexts.Length; i++)
 			ui.winTexts[i] = Label("Coins GoodsCoins Stars Missions StarMoney GoodsRatio".Split(' ')[i]);
 		foreach (var panel in "ControlRoot TruckControl LoaderControl LoaderSlider CrankSliderMask UnLoadff Pause Fail Win winOver Star1 Star2 Star3 RateOver".Split(' '))
 			new GameObject(panel).AddComponent<UITween>().gameObject.SetActive(panel == "ControlRoot");
